@@ -32,12 +32,13 @@ namespace UnityEngine
             behaviours.Clear();
             doomed.Clear();
             pendingLevel = null;
+            Application.isLoadingLevel = false;
             Resources.loaded.Clear();
             PlayerPrefs.Forget();
             Time.Reset();
             Physics.Reset();
             Input.Clear();
-            GUI.clicked = 0;
+            GUI.clickCaption = null;
             Drawn.Clear();
             Events.Clear();
             FrameCount = 0;
@@ -57,8 +58,12 @@ namespace UnityEngine
         public static void Release(KeyCode key) { Input.up.Add(key); }
         public static void Touch(Vector2 position, TouchPhase phase) { Input.touchList.Add(new Touch { position = position, phase = phase }); }
 
-        // The Nth button (from 1) that the next frame's OnGUI draws returns true.
-        public static void Click(int button) { GUI.clicked = button; }
+        // The Nth button (from 1) with that caption that the next frame's OnGUI draws returns true.
+        public static void Click(string caption, int occurrence)
+        {
+            GUI.clickCaption = caption;
+            GUI.clickOccurrence = occurrence;
+        }
 
         public static void Frame()
         {
@@ -72,9 +77,9 @@ namespace UnityEngine
             foreach (var b in Live()) Send(b, "Update");
             Flush();
             Drawn.Clear();
-            GUI.buttonCount = 0;
+            GUI.seen = 0;
             foreach (var b in Live()) Send(b, "OnGUI");
-            GUI.clicked = 0;
+            GUI.clickCaption = null;
             Flush();
             Input.Clear();
             if (pendingLevel != null) SwitchLevel(pendingLevel.Value);
@@ -85,7 +90,6 @@ namespace UnityEngine
         static void SwitchLevel(int index)
         {
             pendingLevel = null;
-            Application.isLoadingLevel = true;
             foreach (var o in objects.Where(o => o.transform.parent == null && !o.kept).ToList()) Kill(o);
             BuildScene(index);
             Application.isLoadingLevel = false;

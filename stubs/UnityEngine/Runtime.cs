@@ -35,9 +35,15 @@ namespace UnityEngine
 
     public static class Application
     {
+        // True from LoadLevel until the level has been switched at the end of the frame.
         public static bool isLoadingLevel { get; internal set; }
 
-        public static void LoadLevel(int index) { Host.pendingLevel = index; }
+        public static void LoadLevel(int index)
+        {
+            Host.pendingLevel = index;
+            isLoadingLevel = true;
+        }
+
         public static void LoadLevel(string name) { LoadLevel(System.Array.IndexOf(Host.SceneNames, name)); }
         public static void Quit() { Host.QuitRequested = true; }
         public static void OpenURL(string url) { Host.Events.Add("open: " + url); }
@@ -156,10 +162,12 @@ namespace UnityEngine
         }
     }
 
-    // Text mode: every call of the frame's OnGUI is recorded in draw order; a button is pressed in the frame the host clicks it.
+    // Text mode: every call of the frame's OnGUI is recorded in draw order; the button that the host clicks
+    // (the Nth with that caption) is pressed in the next frame.
     public static class GUI
     {
-        internal static int buttonCount, clicked;
+        internal static string clickCaption;
+        internal static int clickOccurrence, seen;
 
         public static void Label(Rect position, string text, GUIStyle style) { Host.Drawn.Add(new Drawn("label", text, position)); }
         public static void DrawTexture(Rect position, Texture image) { Host.Drawn.Add(new Drawn("texture", Name(image), position)); }
@@ -179,7 +187,7 @@ namespace UnityEngine
         static bool Press(Rect position, string caption)
         {
             Host.Drawn.Add(new Drawn("button", caption, position));
-            return ++buttonCount == clicked;
+            return caption == clickCaption && ++seen == clickOccurrence;
         }
     }
 

@@ -178,6 +178,7 @@ public class GUIController : MonoBehaviour {
 				if(isPause)
 					isPause = false;
 				else isPause = true;
+				Time.timeScale = isPause ? 0 : 1;
 			}
 		}
 		
