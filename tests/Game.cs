@@ -43,6 +43,30 @@ static class Game
         return Tank("MainTank");
     }
 
+    // Runs frames until the condition holds, at most max frames; returns the last screen.
+    public static string Until(System.Func<bool> condition, int max = 2000)
+    {
+        string screen = "";
+        for (int i = 0; i < max && !condition(); i++) screen = Do("wait 1");
+        Xunit.Assert.True(condition(), "the condition did not come true in time");
+        return screen;
+    }
+
+    public static bool Reloaded(TankController tank) { return Time.time - tank.lastFire >= tank.shotTime; }
+
+    // Drives toward the finish and fires whenever reloaded until the battle is over; returns the last screen.
+    public static string Fight(TankController me, int max = 3000)
+    {
+        string screen = Do("press RightArrow");
+        for (int i = 0; i < max && !me.guiController.isGameOver; i++)
+            screen = Reloaded(me) ? Do("press Space")
+                : me.rigidbody.velocity.z < 1 ? Do("release RightArrow", "press RightArrow") : Do("wait 1");
+        Xunit.Assert.True(me.guiController.isGameOver, "the battle did not end in time");
+        return screen;
+    }
+
+    public static GameObject[] Shells() { return Host.objects.Where(o => o.tag == "shell").ToArray(); }
+
     public static TankController Tank(string name) { return GameObject.Find(name).GetComponent<TankController>(); }
 
     public static TankController[] Enemies()

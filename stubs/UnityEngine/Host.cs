@@ -74,6 +74,7 @@ namespace UnityEngine
                 b.started = true;
                 Send(b, "Start");
             }
+            Physics.Step(objects.ToList());
             foreach (var b in Live()) Send(b, "Update");
             Flush();
             Drawn.Clear();
