@@ -95,10 +95,8 @@ namespace UnityEngine
         public Camera camera { get { return gameObject.camera; } }
         public Renderer renderer { get { return gameObject.renderer; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
     }
 
     public class MonoBehaviour : Component

@@ -5,9 +5,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Acceleration, Impulse }
 
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
+    public enum RigidbodyConstraints { None }
 
     public class Rigidbody : Component
     {
@@ -20,8 +20,7 @@ namespace UnityEngine
         {
             if (mode == ForceMode.Impulse) velocity += force / mass;
             else if (mode == ForceMode.Acceleration) velocity += force * Time.deltaTime;
-            else if (mode == ForceMode.Force) velocity += force / mass * Time.deltaTime;
-            else velocity += force;
+            else velocity += force / mass * Time.deltaTime;
         }
     }
 

@@ -102,7 +102,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
-    public enum KeyCode { None, Space, Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Space, Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -136,7 +136,7 @@ namespace UnityEngine
         public static void Log(object message) { System.Console.Error.WriteLine(message); }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleLeft, MiddleCenter, MiddleRight }
 
     public class GUIStyleState
     {
