@@ -76,7 +76,7 @@ namespace UnityEngine
             }
             Physics.Step(objects.ToList());
             foreach (var b in Live()) Send(b, "Update");
-            Flush();
+            Flush(); // as in Unity, what was destroyed so far is gone after the Update loop, before OnGUI
             Drawn.Clear();
             GUI.seen = 0;
             foreach (var b in Live()) Send(b, "OnGUI");

@@ -79,7 +79,7 @@ namespace UnityEngine
             touching = new HashSet<(Collider, Collider)>();
         }
 
-        static (Vector3 min, Vector3 max) Bounds(BoxCollider box, Vector3 offset)
+        static (Vector3 min, Vector3 max) Bounds(BoxCollider box, Vector3 offset = default)
         {
             var c = box.transform.position + box.center + offset;
             return (c - box.size / 2, c + box.size / 2);
@@ -95,7 +95,7 @@ namespace UnityEngine
             float dt = Time.deltaTime;
             if (dt <= 0) return;
             var boxes = scene.SelectMany(o => o.components.OfType<BoxCollider>()).ToList();
-            var before = boxes.ToDictionary(b => b, b => Bounds(b, new Vector3()));
+            var before = boxes.ToDictionary(b => b, b => Bounds(b));
             foreach (var body in scene.Select(o => o.rigidbody).Where(r => r != null).ToList()) Move(body, boxes, dt);
             Triggers(boxes, before);
         }
@@ -120,9 +120,9 @@ namespace UnityEngine
             v += forward * (driven - speed);
 
             var step = v * dt;
-            var others = boxes.Where(o => !o.isTrigger && o.transform.root != t).Select(o => Bounds(o, new Vector3())).ToList();
+            var others = boxes.Where(o => !o.isTrigger && o.transform.root != t).Select(o => Bounds(o)).ToList();
             foreach (var own in parts.OfType<BoxCollider>().Where(b => !b.isTrigger))
-                if (others.Any(o => Overlap(Bounds(own, step), o) && !Overlap(Bounds(own, new Vector3()), o)))
+                if (others.Any(o => Overlap(Bounds(own, step), o) && !Overlap(Bounds(own), o)))
                 {
                     step.x = step.z = 0;
                     v.x = v.z = 0;
@@ -151,7 +151,7 @@ namespace UnityEngine
             w.isGrounded = false;
             foreach (var box in boxes.Where(b => !b.isTrigger && b.transform.root != body))
             {
-                var (min, max) = Bounds(box, new Vector3());
+                var (min, max) = Bounds(box);
                 float d = p.y - max.y;
                 if (p.x < min.x || p.x > max.x || p.z < min.z || p.z > max.z || d < -w.radius || d > w.radius + w.suspensionDistance) continue;
                 if (!w.isGrounded || max.y > w.groundPoint.y) w.groundPoint = new Vector3(p.x, max.y, p.z);
@@ -168,7 +168,7 @@ namespace UnityEngine
             {
                 var a = boxes[i];
                 if (!a.isTrigger) continue;
-                var end = Bounds(a, new Vector3());
+                var end = Bounds(a);
                 var start = before[a];
                 var path = (new Vector3(Math.Min(start.min.x, end.min.x), Math.Min(start.min.y, end.min.y), Math.Min(start.min.z, end.min.z)),
                             new Vector3(Math.Max(start.max.x, end.max.x), Math.Max(start.max.y, end.max.y), Math.Max(start.max.z, end.max.z)));
@@ -176,7 +176,7 @@ namespace UnityEngine
                 {
                     var b = boxes[j];
                     if (b.gameObject == a.gameObject || b.isTrigger && j < i || a.rigidbody == null && b.rigidbody == null) continue;
-                    if (Overlap(path, Bounds(b, new Vector3()))) now.Add((a, b));
+                    if (Overlap(path, Bounds(b))) now.Add((a, b));
                 }
             }
             foreach (var (a, b) in now.Where(p => !touching.Contains(p)).ToList())
