@@ -241,7 +241,12 @@ public class BattleTests
     public void DefeatBanksTheCash()
     {
         var me = Game.Battle();
-        Game.Until(() => (Game.Reloaded(me) ? Game.Do("press Space") : "") != null && me.guiController.isGameOver, 5000);
+        void FireUntilDestroyed() => Game.Until(() =>
+        {
+            if (Game.Reloaded(me)) Game.Do("press Space");
+            return me.guiController.isGameOver;
+        }, 5000);
+        FireUntilDestroyed();
         int cash = me.guiController.cash;
         Assert.True(cash > 0);
         Assert.Contains("label: Your tank is destroyed!", Game.Do("wait 1"));
@@ -250,7 +255,7 @@ public class BattleTests
         Assert.Equal(me.maxHp, me.hp);
         Assert.Equal(0, me.guiController.cash);
         Assert.Equal(cash, PlayerPrefs.GetInt("reichUSD"));
-        Game.Until(() => (Game.Reloaded(me) ? Game.Do("press Space") : "") != null && me.guiController.isGameOver, 5000);
+        FireUntilDestroyed();
         cash += me.guiController.cash;
         var screen = Game.Do("wait 1", "click TO HANGAR", "wait 1");
         Assert.Contains("BATTLE", screen);

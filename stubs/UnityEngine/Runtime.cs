@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float timeScale { get; set; }
+        public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get { return 0.02f; } }
 
         internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1; }
