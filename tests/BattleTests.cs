@@ -28,7 +28,7 @@ public class BattleTests
         }
     }
 
-    // Job 16: the II button or Escape pauses (time stops): RESUME goes on, TO HANGAR leaves.
+    // Job 16: the II button or Escape pauses (time stops): RESUME or Escape goes on (the engine sounds again), TO HANGAR leaves.
     [Fact]
     public void PauseStopsTime()
     {
@@ -39,6 +39,8 @@ public class BattleTests
         Assert.Equal(time, Time.time);
         Assert.DoesNotContain("PAUSE", Game.Do("click RESUME", "wait 1"));
         Assert.True(Time.time > time);
+        Assert.Contains("label: PAUSE", Game.Do("press Escape", "wait 1"));
+        Assert.Contains("sound: engineAudio", Game.Do("press Escape"));
         Assert.Contains("label: PAUSE", Game.Do("press Escape", "wait 1"));
         time = Time.time;
         Game.Do("wait 10");
@@ -73,7 +75,8 @@ public class BattleTests
         Assert.Equal(0, me.rigidbody.velocity.z);
     }
 
-    // Job 10: the pads drive and aim as the keys do; the gun rises 20 degrees and sinks 10, no further.
+    // Job 10: the pads drive and aim as the keys do, a finger on the drive pad leaving the aim alone; the gun rises 20 degrees
+    // and sinks 10, no further.
     [Fact]
     public void PadsAndGunLimits()
     {
@@ -86,6 +89,10 @@ public class BattleTests
         Assert.InRange(me.gun.localRotation.x, -0.177f, -0.1745f);
         Game.Do("touch 1830 630 Ended", "press DownArrow", "wait 200");
         Assert.InRange(me.gun.localRotation.x, 0.0872f, 0.089f);
+        Host.Touch(new Vector2(1830, 630), TouchPhase.Stationary);
+        Host.Touch(new Vector2(260, 80), TouchPhase.Stationary);
+        Game.Do("wait 1");
+        Assert.Equal((1, 1), (me.aiming, me.accelerate));
     }
 
     // Job 11: Space fires when the reload bar is full: a shell flies from the gun with a flash and recoil.

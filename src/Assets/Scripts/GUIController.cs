@@ -179,9 +179,12 @@ public class GUIController : MonoBehaviour {
 					isPause = false;
 				else isPause = true;
 				Time.timeScale = isPause ? 0 : 1;
+				if(!isPause)
+					tc.engineSource.Play();
 			}
 		}
 		
+		bool aimed = false;
 		foreach(Touch t in Input.touches){
 			
 			Debug.Log(lrect);
@@ -210,12 +213,14 @@ public class GUIController : MonoBehaviour {
 			if((t.position.x > urect.xMin) && (t.position.x < urect.xMax) && 
 			   (t.position.y < (Screen.height - urect.yMin)) && (t.position.y > (Screen.height - urect.yMax)) && (t.phase == TouchPhase.Stationary)){ 
 				tc.aiming = 1;
+				aimed = true;
 			}
 			else if((t.position.x > drect.xMin) && (t.position.x < drect.xMax) && 
 				    (t.position.y < (Screen.height - drect.yMin)) && (t.position.y > (Screen.height - drect.yMax)) && (t.phase == TouchPhase.Stationary)){ 
 				tc.aiming = -1;
+				aimed = true;
 			}
-			else{
+			else if(!aimed){
 				tc.aiming = 0;
 			}
 			
