@@ -50,7 +50,7 @@ public class BattleTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    // Job 10: the arrows drive back and forward (a living enemy's wall stops the tank); wheels and tracks turn; the engine's
+    // Job 10: the arrows drive back and forward, the brake letting go once the tank has stopped (a living enemy's wall stops it); wheels and tracks turn; the engine's
     // pitch follows the speed; the level bar fills toward the finish.
     [Fact]
     public void ArrowsDriveTheTank()
@@ -67,10 +67,10 @@ public class BattleTests
         Assert.True(me.engineSource.pitch > 0.9f);
         Game.Do("release RightArrow", "press LeftArrow", "wait 30");
         float z = me.transform.position.z;
-        Assert.Equal(0, me.rigidbody.velocity.z);
-        Game.Do("release LeftArrow", "press LeftArrow", "wait 30");
+        Assert.True(me.rigidbody.velocity.z < 0);
+        Game.Do("wait 30");
         Assert.True(me.transform.position.z < z - 5);
-        Game.Do("release LeftArrow", "press RightArrow", "wait 20", "release RightArrow", "press RightArrow", "wait 250");
+        Game.Do("release LeftArrow", "press RightArrow", "wait 270");
         Assert.InRange(me.transform.position.z, 80, 81);
         Assert.Equal(0, me.rigidbody.velocity.z);
     }
@@ -182,7 +182,7 @@ public class BattleTests
         Assert.Equal("LTrack", enemy.leftTrack.renderer.material.name);
         Assert.Equal(1, Game.Count(screen, "/144"));
         Assert.True(enemy.rigidbody.velocity.x > 0);
-        Game.Do("release RightArrow", "press RightArrow", "wait 50");
+        Game.Do("wait 50");
         Assert.True(me.transform.position.z > 90);
         Game.Until(() => enemy == null);
     }

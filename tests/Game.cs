@@ -59,8 +59,7 @@ static class Game
     {
         string screen = Do("press RightArrow");
         for (int i = 0; i < max && !me.guiController.isGameOver; i++)
-            screen = Reloaded(me) ? Do("press Space")
-                : me.rigidbody.velocity.z < 1 ? Do("release RightArrow", "press RightArrow") : Do("wait 1");
+            screen = Do(Reloaded(me) ? "press Space" : "wait 1");
         Xunit.Assert.True(me.guiController.isGameOver, "the battle did not end in time");
         return screen;
     }

@@ -569,7 +569,7 @@ public class WheelData
 		}
 		else
 		{
-            
+            col.brakeTorque = 0;
             Vector3 vel = rigidbody.velocity;
             if (vel.magnitude < 20 && !isDeath)
             {
