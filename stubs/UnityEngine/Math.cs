@@ -74,6 +74,19 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) { return Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1); }
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
+        // The angles, in degrees from 0 to 360, that Euler turns back into this rotation.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double d = 180 / System.Math.PI;
+                return new Vector3(
+                    Mathf.Repeat((float)(System.Math.Asin(System.Math.Clamp(2 * (w * x - y * z), -1, 1)) * d), 360),
+                    Mathf.Repeat((float)(System.Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)) * d), 360),
+                    Mathf.Repeat((float)(System.Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)) * d), 360));
+            }
+        }
+
         // The rotation that looks along forward with the world's up kept up.
         public static Quaternion LookRotation(Vector3 forward)
         {

@@ -169,7 +169,7 @@ public class TankController : MonoBehaviour
         GameObject wheelColliderParent = new GameObject("Collider_" + wheel.name);
         wheelColliderParent.transform.parent = transform;
         wheelColliderParent.transform.position = wheel.position;
-        wheelColliderParent.transform.localRotation = Quaternion.Euler(0, wheel.localRotation.y, 0);
+        wheelColliderParent.transform.localRotation = Quaternion.Euler(0, wheel.localRotation.eulerAngles.y, 0);
         WheelCollider wheelCollider = (WheelCollider)wheelColliderParent.AddComponent(typeof(WheelCollider));
 
         WheelCollider originalCol = this.wheelCollider.GetComponent<WheelCollider>();
@@ -381,7 +381,7 @@ public class TankController : MonoBehaviour
                     guiController.cash += hpp*ti.id;
                 }
             }
-            if (hp <= 0)
+            if (hp <= 0 && !isDeath)
             {
                 
                 isDeath = true;
@@ -434,7 +434,7 @@ public class WheelData
 
     public void UpdateWheels(float accel)
     {
-        float dt = Time.fixedDeltaTime;
+        float dt = Time.deltaTime;
         
         float rpm = CalculateSmoothRpm(leftTrackWheelData);
         // using a loop to keep this generic and easier to add more wheels
@@ -449,7 +449,7 @@ public class WheelData
 
             w.rotation = Mathf.Repeat(w.rotation + dt * rpm * 360.0f / 60.0f, 360f);
             w.wheelTransform.localRotation = Quaternion.Euler(
-                w.rotation, w.startWheelAngle.y, w.startWheelAngle.z);
+                w.rotation, w.startWheelAngle.eulerAngles.y, w.startWheelAngle.eulerAngles.z);
 
 
             // update motor force here to keep code in one place
@@ -473,7 +473,7 @@ public class WheelData
 
             w.rotation = Mathf.Repeat(w.rotation + dt * rpm * 360.0f / 60.0f, 360f);
             w.wheelTransform.localRotation = Quaternion.Euler(
-                w.rotation, w.startWheelAngle.y, w.startWheelAngle.z);
+                w.rotation, w.startWheelAngle.eulerAngles.y, w.startWheelAngle.eulerAngles.z);
             CalculateMotorForce(w.col, accel);
             
         }
@@ -487,19 +487,19 @@ public class WheelData
         {
             if (i == 0 || i == 1)
                 leftTrackUpperWheels[i].localRotation = Quaternion.Euler(leftTrackWheelData[0].rotation,
-                leftTrackWheelData[0].startWheelAngle.y, leftTrackWheelData[0].startWheelAngle.z);
+                leftTrackWheelData[0].startWheelAngle.eulerAngles.y, leftTrackWheelData[0].startWheelAngle.eulerAngles.z);
             else
                 leftTrackUpperWheels[i].localRotation = Quaternion.Euler(leftTrackWheelData[0].rotation,
-                leftTrackWheelData[0].startWheelAngle.y, leftTrackWheelData[0].startWheelAngle.z);
+                leftTrackWheelData[0].startWheelAngle.eulerAngles.y, leftTrackWheelData[0].startWheelAngle.eulerAngles.z);
         }
         for (int i = 0; i < rightTrackUpperWheels.Length; i++)
         {
             if (i == 0 || i == 1)
                 rightTrackUpperWheels[i].localRotation = Quaternion.Euler(rightTrackWheelData[0].rotation,
-                rightTrackWheelData[0].startWheelAngle.y, rightTrackWheelData[0].startWheelAngle.z);
+                rightTrackWheelData[0].startWheelAngle.eulerAngles.y, rightTrackWheelData[0].startWheelAngle.eulerAngles.z);
             else
                 rightTrackUpperWheels[i].localRotation = Quaternion.Euler(rightTrackWheelData[0].rotation,
-                rightTrackWheelData[0].startWheelAngle.y, rightTrackWheelData[0].startWheelAngle.z);
+                rightTrackWheelData[0].startWheelAngle.eulerAngles.y, rightTrackWheelData[0].startWheelAngle.eulerAngles.z);
         }
     }
 
