@@ -50,8 +50,8 @@ public class BattleTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    // Job 10: the arrows drive back and forward, the brake letting go once the tank has stopped (a living enemy's wall stops it); wheels and tracks turn; the engine's
-    // pitch follows the speed; the level bar fills toward the finish.
+    // Job 10: the arrows drive back and forward, the brake letting go once the tank has stopped (a living enemy's wall
+    // stops it); wheels and tracks turn; the engine's pitch follows the speed; the level bar fills toward the finish.
     [Fact]
     public void ArrowsDriveTheTank()
     {
