@@ -350,13 +350,13 @@ public class GUIController : MonoBehaviour {
 			
 			int counter = 0;
 			
-			string lexel;
+			string levelKey;
 			
 			if(campaighn == 1)
-				lexel = "reichL";
-			else lexel = "ussrL";
+				levelKey = "reichL";
+			else levelKey = "ussrL";
 			
-			int levelCount = PlayerPrefs.GetInt(lexel);
+			int levelCount = PlayerPrefs.GetInt(levelKey);
 			
 			for(int i = 0; i < 3; i ++){
 				rect.y = Screen.height*((316 + 214*i)/1080f);
@@ -684,11 +684,11 @@ public class GUIController : MonoBehaviour {
 			
 			if(notMoneyTime >= Time.time - 2){
 				rect  = new Rect((Screen.width-740*Constants.screenKoef) / 2, 200*Constants.screenKoef, 740*Constants.screenKoef, 120*Constants.screenKoef);
-				GUIStyle moneyLexelStyle = new GUIStyle(textStyle);
-				moneyLexelStyle.alignment = TextAnchor.MiddleCenter;
-				moneyLexelStyle.fontSize = (int)(64 * Constants.screenKoef);
-				moneyLexelStyle.normal.textColor = new Color(115/255f, 34/255f, 34/255f, (notMoneyTime -(Time.time - 2f)) / 2f);
-				GUI.Label(rect, "NOT ENOUGH MONEY", moneyLexelStyle);
+				GUIStyle notMoneyStyle = new GUIStyle(textStyle);
+				notMoneyStyle.alignment = TextAnchor.MiddleCenter;
+				notMoneyStyle.fontSize = (int)(64 * Constants.screenKoef);
+				notMoneyStyle.normal.textColor = new Color(115/255f, 34/255f, 34/255f, (notMoneyTime -(Time.time - 2f)) / 2f);
+				GUI.Label(rect, "NOT ENOUGH MONEY", notMoneyStyle);
 			}
 		}
 
