@@ -1169,7 +1169,7 @@ public class GUIController : MonoBehaviour {
 		string f = string.Empty;
 		string k = money.ToString();
 		while(k.Length >= 4){
-			f = k.ToString().Remove(0, k.Length - 3) + f;
+			f = k.Remove(0, k.Length - 3) + f;
 			f = "," + f;
 			k = k.Remove(k.Length - 3);
 		}
@@ -1185,7 +1185,7 @@ public class GUIController : MonoBehaviour {
 		string f = string.Empty;
 		string k = money.ToString();
 		while(k.Length >= 4){
-			f = k.ToString().Remove(0, k.Length - 3) + f;
+			f = k.Remove(0, k.Length - 3) + f;
 			f = "," + f;
 			k = k.Remove(k.Length - 3);
 		}
