@@ -270,8 +270,7 @@ public class TankController : MonoBehaviour
         {
             if (aiming > 0)
             {
-                Quaternion rotCam = gun.localRotation;
-                if (rotCam.x > -0.174532940f)
+                if (gun.localRotation.x > -0.174532940f)
                 {
                     gun.Rotate(new Vector3(-10 * Time.deltaTime, 0, 0));
                       
@@ -391,9 +390,7 @@ public class TankController : MonoBehaviour
                 if (!isPlayerTank)
                 {
 
-                    Vector3 shootForce = transform.right * -1.0f * deathForce;
-
-                    rigidbody.AddForce(shootForce, ForceMode.Acceleration);
+                    rigidbody.AddForce(transform.right * -1.0f * deathForce, ForceMode.Acceleration);
                 }
                 else {
                     engineSource.Stop();
@@ -401,9 +398,8 @@ public class TankController : MonoBehaviour
                     guiController.unlockStatus = 0;
 
                 }
-                GameObject obj = detonatorPrefab;
-                obj.GetComponent<Detonator>().size = sizeDet * 3;
-                Instantiate(obj, this.gun.position, new Quaternion());
+                detonatorPrefab.GetComponent<Detonator>().size = sizeDet * 3;
+                Instantiate(detonatorPrefab, this.gun.position, new Quaternion());
             }
         }
     }
@@ -570,8 +566,7 @@ public class WheelData
 		else
 		{
             col.brakeTorque = 0;
-            Vector3 vel = rigidbody.velocity;
-            if (vel.magnitude < 20 && !isDeath)
+            if (rigidbody.velocity.magnitude < 20 && !isDeath)
             {
                 col.motorTorque = accel * forwardTorque;
             } else
