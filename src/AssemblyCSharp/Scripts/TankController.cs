@@ -239,7 +239,7 @@ public class TankController : MonoBehaviour
         if (inGame && !isPlayerTank)
         {
             Vector3 position = mainTank.GetComponent<TankController>().gun.position;
-            Vector3 targetDir = new Vector3(position.x - gun.transform.position.x, mainTank.GetComponent<TankController>().gun.position.y - gun.transform.position.y - 5.0f, mainTank.GetComponent<TankController>().gun.position.z - gun.transform.position.z);
+            Vector3 targetDir = new Vector3(position.x - gun.transform.position.x, position.y - gun.transform.position.y - 5.0f, position.z - gun.transform.position.z);
             float angle = Vector3.Angle(gun.transform.forward, targetDir);
             Vector3 cross = Vector3.Cross(gun.transform.forward, targetDir);
             if (cross.x <= 0)
