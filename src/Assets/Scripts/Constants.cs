@@ -32,7 +32,7 @@ public class Constants : MonoBehaviour {
 		
 		float co = 1.6f;
 		
-		float mv1 = (90);
+		float mv1 = 90;
 		float mv2 = mv1 * co;
 		float mv3 = mv2 * co;
 		float mv4 = mv3 * co;
@@ -73,18 +73,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 500;
 		
 		setmax2[0] = 20;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we1 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv1;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -122,18 +122,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 1500;
 		
 		setmax2[0] = 26;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we2 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv2;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -171,18 +171,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 4000;
 		
 		setmax2[0] = 30;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we3 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv3;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -220,18 +220,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 8000;
 		
 		setmax2[0] = 16;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we4 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv4;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -269,18 +269,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 20000;
 		
 		setmax2[0] = 18;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we5 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv5;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -318,18 +318,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 40000;
 		
 		setmax2[0] = 17;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we6 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv6;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -367,18 +367,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 80000;
 		
 		setmax2[0] = 16;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we7 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 
 		setmax3[0] = (int)mv7;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -416,18 +416,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 500;
 		
 		setmax2[0] = 20;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we1 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv1;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -465,18 +465,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 1500;
 		
 		setmax2[0] = 26;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we2 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv2;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -514,18 +514,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 4000;
 		
 		setmax2[0] = 30;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we3 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv3;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -563,18 +563,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 8000;
 		
 		setmax2[0] = 16;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we4 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv4;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -612,18 +612,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 20000;
 		
 		setmax2[0] = 18;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we5 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv5;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -661,18 +661,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 40000;
 		
 		setmax2[0] = 17;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we6 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 		
 		setmax3[0] = (int)mv6;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
@@ -710,18 +710,18 @@ public class Constants : MonoBehaviour {
 		price3[2] = 80000;
 		
 		setmax2[0] = 16;
-		setmax2[3] = (int)(setmax2[0] * 2);
-		setmax2[1] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 3);
+		setmax2[3] = setmax2[0] * 2;
+		setmax2[1] = setmax2[0] + (setmax2[3] - setmax2[0]) / 3;
 		setmax2[2] = (int)(setmax2[0] + (setmax2[3] - setmax2[0]) / 1.5);
 		
 		setmax1[0] = (int)((we7 / setmax2[0])*20);
 		setmax1[3] = (int)(setmax1[0]*xCo);
-		setmax1[1] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 3);
+		setmax1[1] = setmax1[0] + (setmax1[3] - setmax1[0]) / 3;
 		setmax1[2] = (int)(setmax1[0] + (setmax1[3] - setmax1[0]) / 1.5);	
 
 		setmax3[0] = (int)mv7;
 		setmax3[3] = (int)(setmax3[0]*xCo);
-		setmax3[1] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 3);
+		setmax3[1] = setmax3[0] + (setmax3[3] - setmax3[0]) / 3;
 		setmax3[2] = (int)(setmax3[0] + (setmax3[3] - setmax3[0]) / 1.5);
 		
 		temp.gunPrice = price1;
