@@ -4,7 +4,7 @@ using Xunit;
 
 public class BattleTests
 {
-    // Job 9: BATTLE loads the level; the player's tank gets its upgraded stats, the level's enemies
+    // BATTLE loads the level; the player's tank gets its upgraded stats, the level's enemies
     // (LevelController's table) stand at the map's enemy positions with their stats and walls.
     [Theory]
     [InlineData(1, "MS-1,MS-1")]
@@ -28,7 +28,7 @@ public class BattleTests
         }
     }
 
-    // Job 16: the II button or Escape pauses (time stops): RESUME or Escape goes on (the engine sounds again), TO HANGAR leaves.
+    // The II button or Escape pauses (time stops): RESUME or Escape goes on (the engine sounds again), TO HANGAR leaves.
     [Fact]
     public void PauseStopsTime()
     {
@@ -50,7 +50,7 @@ public class BattleTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    // Job 10: the arrows drive back and forward, the brake letting go once the tank has stopped (a living enemy's wall
+    // The arrows drive back and forward, the brake letting go once the tank has stopped (a living enemy's wall
     // stops it); wheels and tracks turn; the engine's pitch follows the speed; the level bar fills toward the finish.
     [Fact]
     public void ArrowsDriveTheTank()
@@ -75,7 +75,7 @@ public class BattleTests
         Assert.Equal(0, me.rigidbody.velocity.z);
     }
 
-    // Job 10: the pads drive and aim as the keys do, a finger on the drive pad leaving the aim alone; the gun rises 20 degrees
+    // The pads drive and aim as the keys do, a finger on the drive pad leaving the aim alone; the gun rises 20 degrees
     // and sinks 10, no further.
     [Fact]
     public void PadsAndGunLimits()
@@ -95,7 +95,7 @@ public class BattleTests
         Assert.Equal((1, 1), (me.aiming, me.accelerate));
     }
 
-    // Job 11: Space fires when the reload bar is full: a shell flies from the gun with a flash and recoil.
+    // Space fires when the reload bar is full: a shell flies from the gun with a flash and recoil.
     [Fact]
     public void SpaceFiresWhenReloaded()
     {
@@ -113,7 +113,7 @@ public class BattleTests
         Assert.Equal(me.transform.position.z + 6, GameObject.Find("Detonator(Clone)").transform.position.z, 1);
     }
 
-    // Job 11: a shell dies when it hits the map, or after 5 s in the air.
+    // A shell dies when it hits the map, or after 5 s in the air.
     [Fact]
     public void ShellDiesOnTheMapOrAfterFiveSeconds()
     {
@@ -135,7 +135,7 @@ public class BattleTests
         Assert.True(shell == null);
     }
 
-    // Job 12: enemies aim at the player's gun and fire when reloaded; their shots hit the player's hull.
+    // Enemies aim at the player's gun and fire when reloaded; their shots hit the player's hull.
     [Fact]
     public void EnemiesAimAndFire()
     {
@@ -150,7 +150,7 @@ public class BattleTests
         Game.Until(() => me.hp < 90);
     }
 
-    // Job 12: an enemy off the screen holds its fire.
+    // An enemy off the screen holds its fire.
     [Fact]
     public void EnemiesOffScreenHoldFire()
     {
@@ -160,7 +160,7 @@ public class BattleTests
         Assert.Empty(Game.Shells());
     }
 
-    // Job 13: a hit of a shell 3 or more levels higher always pierces; damage x the enemy's level is earned in cash;
+    // A hit of a shell 3 or more levels higher always pierces; damage x the enemy's level is earned in cash;
     // a dead enemy turns dark, loses its wall and its HP bar, is pushed away and goes.
     [Fact]
     public void KillingAnEnemy()
@@ -187,7 +187,7 @@ public class BattleTests
         Game.Until(() => enemy == null);
     }
 
-    // Job 13: a shell of the enemy's own level pierces on a roll of 41 or more, taking its damage +/- 30%;
+    // A shell of the enemy's own level pierces on a roll of 41 or more, taking its damage +/- 30%;
     // else it bounces up with the ricochet sound.
     [Theory]
     [InlineData(1, false)]
@@ -217,7 +217,7 @@ public class BattleTests
         }
     }
 
-    // Job 14: reaching the finish wins: the next level opens, a replay says so, Germany 15 opens the USSR,
+    // Reaching the finish wins: the next level opens, a replay says so, Germany 15 opens the USSR,
     // USSR 15 is the victory; OK goes back and banks the cash.
     [Theory]
     [InlineData("reich", 1, 1, "new level!", "SELECT LEVEL")]
@@ -243,7 +243,7 @@ public class BattleTests
         Assert.Equal(level == 15 ? 1 : 0, PlayerPrefs.GetInt("ussrUnlock"));
     }
 
-    // Job 15: the player's death shows "Your tank is destroyed!": restart the level or go TO HANGAR, the cash banked either way.
+    // The player's death shows "Your tank is destroyed!": restart the level or go TO HANGAR, the cash banked either way.
     [Fact]
     public void DefeatBanksTheCash()
     {
@@ -269,7 +269,7 @@ public class BattleTests
         Assert.Equal(cash, PlayerPrefs.GetInt("reichUSD"));
     }
 
-    // Job 17: once level 4 is reached the hangar asks for a rating: "Don't Rate" closes it, "Rate Now" opens the store's address.
+    // Once level 4 is reached the hangar asks for a rating: "Don't Rate" closes it, "Rate Now" opens the store's address.
     [Theory]
     [InlineData("Rate Now", true)]
     [InlineData("Don't Rate", false)]

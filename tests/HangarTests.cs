@@ -3,7 +3,7 @@ using Xunit;
 
 public class HangarTests
 {
-    // Job 6: the selected tank is loaded and named with the money and its stats; the arrows step
+    // The selected tank is loaded and named with the money and its stats; the arrows step
     // through the tanks and the choice is kept per campaign.
     [Fact]
     public void HangarShowsTheSelectedTank()
@@ -27,7 +27,7 @@ public class HangarTests
         Assert.Contains("label: Pz.35(t) ", screen);
     }
 
-    // Job 7: a price button buys the next level (up to 3) and takes the money; short of money,
+    // A price button buys the next level (up to 3) and takes the money; short of money,
     // NOT ENOUGH MONEY and the alert sound; OK closes the panel.
     [Fact]
     public void UpgradeBuysLevelsUpToThree()
@@ -52,7 +52,7 @@ public class HangarTests
         Assert.DoesNotContain("button 2: OK", screen);
     }
 
-    // Job 8: a locked tank shows its lock; once the tank before it has all upgrades at 3, its price button buys it.
+    // A locked tank shows its lock; once the tank before it has all upgrades at 3, its price button buys it.
     [Fact]
     public void BuyTheNextTank()
     {
@@ -69,7 +69,7 @@ public class HangarTests
         Assert.DoesNotContain("$4,800", screen);
     }
 
-    // Job 18: money, upgrades and the tank choice survive a restart of the program.
+    // Money, upgrades and the tank choice survive a restart of the program.
     [Fact]
     public void ProgressSurvivesARestart()
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests
 {
-    // Job 1: the game starts on the main menu; Constants fills the 14 tanks' stats.
+    // The game starts on the main menu; Constants fills the 14 tanks' stats.
     [Fact]
     public void StartsOnTheMainMenu()
     {
@@ -18,7 +18,7 @@ public class MenuTests
         Assert.Equal(120000, Constants.ussrTanks[6].price);
     }
 
-    // Job 2: EXIT ends the program, and so does Escape on the main menu.
+    // EXIT ends the program, and so does Escape on the main menu.
     [Fact]
     public void ExitAndEscapeEndTheProgram()
     {
@@ -27,7 +27,7 @@ public class MenuTests
         Assert.DoesNotContain("SELECT CAMPAIGHN", Game.Run("press Escape\nclick PLAY\n"));
     }
 
-    // Job 3: Reset all puts the saved progress back to its defaults.
+    // Reset all puts the saved progress back to its defaults.
     [Fact]
     public void ResetAllRestoresDefaults()
     {
@@ -43,7 +43,7 @@ public class MenuTests
         Assert.Equal(0, PlayerPrefs.GetInt("reich11"));
     }
 
-    // Job 4: Germany opens level select, USSR stays locked; BACK and Escape go back one screen.
+    // Germany opens level select, USSR stays locked; BACK and Escape go back one screen.
     [Fact]
     public void CampaignSelect()
     {
@@ -62,7 +62,7 @@ public class MenuTests
         Assert.DoesNotContain("SELECT", screen);
     }
 
-    // Job 5: 15 level buttons, those not reached locked; a reached one opens the hangar.
+    // 15 level buttons, those not reached locked; a reached one opens the hangar.
     [Fact]
     public void LevelSelect()
     {
@@ -74,7 +74,7 @@ public class MenuTests
         Assert.Contains("BATTLE", Game.Do("click 3", "wait 1"));
     }
 
-    // Job 19: Constants sets the GUI scale from the screen's aspect ratio, one branch per band.
+    // Constants sets the GUI scale from the screen's aspect ratio, one branch per band.
     [Theory]
     [InlineData(2560, 1080, 1080f / 972)]
     [InlineData(1920, 1080, 1f)]
